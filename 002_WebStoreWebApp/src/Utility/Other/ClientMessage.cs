@@ -1,0 +1,14 @@
+using WebStore.Web.App.Utility.Enum;
+
+namespace WebStore.Web.App.Utility.Other
+{
+    /// <summary>
+    /// Notice for the user, with its kind and text, shown after an action.
+    /// </summary>
+    public class ClientMessage
+    {
+        public WebStore.Web.App.Utility.Enum.ClientMessageType ClientMessageType { get; set; }
+
+        public string Message { get; set; }
+    }
+}
