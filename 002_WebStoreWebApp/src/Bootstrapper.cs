@@ -1,9 +1,9 @@
 using AutoMapper;
-using Microsoft.Practices.Unity;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Web.Mvc;
+using Unity;
 using Unity.Mvc3;
 using WebStore.Domain.Entities;
 using WebStore.Domain.Entities.Model;
@@ -49,34 +49,37 @@ namespace WebStore.Web.App
 
         private static void CreateMapping()
         {
-            ProductMapping();
-            AccountMapping();
-            OrderMapping();
+            Mapper.Initialize(cfg =>
+            {
+                ProductMapping(cfg);
+                AccountMapping(cfg);
+                OrderMapping(cfg);
+            });
             // This throws at startup if any destination member is neither mapped nor ignored, so a
             // new model property needs a mapping or an Ignore here.
             Mapper.AssertConfigurationIsValid();
         }
 
-        private static void ProductMapping()
+        private static void ProductMapping(IMapperConfigurationExpression cfg)
         {
-            Mapper.CreateMap<Product, ProductModel>()
+            cfg.CreateMap<Product, ProductModel>()
                 .ForMember(x => x.Category, opt => opt.MapFrom(from => from.Category.Name))
                 .ForMember(x => x.HasPhoto, opt => opt.MapFrom(from => from.Photo != null))
                 .ForMember(x => x.Quantity, opt => opt.Ignore());
 
-            Mapper.CreateMap<Product, EditProductModel>()
+            cfg.CreateMap<Product, EditProductModel>()
                 .ForMember(x => x.Photo, opt => opt.Ignore())
                 .ForMember(x => x.Categories, opt => opt.Ignore());
 
         }
 
-        private static void AccountMapping()
+        private static void AccountMapping(IMapperConfigurationExpression cfg)
         {
-            Mapper.CreateMap<User, ProfileModel>();
+            cfg.CreateMap<User, ProfileModel>();
             // Email, Id, Password, roles and orders are ignored, so mapping a profile back onto a
             // user only changes the editable profile fields and keeps the account identity and
             // credentials.
-            Mapper.CreateMap<ProfileModel, User>()
+            cfg.CreateMap<ProfileModel, User>()
                 .ForMember(x => x.Email, opt => opt.Ignore())
                 .ForMember(x => x.Id, opt => opt.Ignore())
                 .ForMember(x => x.Password, opt => opt.Ignore())
@@ -85,12 +88,12 @@ namespace WebStore.Web.App
         }
 
 
-        private static void OrderMapping()
+        private static void OrderMapping(IMapperConfigurationExpression cfg)
         {
 
             // Each cart entry maps its key to ProductId and its value to Quantity; Id, OrderId and
             // the navigation properties stay unset for the order to fill in.
-            Mapper.CreateMap<KeyValuePair<int, int>, OrderDetail>()
+            cfg.CreateMap<KeyValuePair<int, int>, OrderDetail>()
                 .ForMember(x => x.ProductId, opt => opt.MapFrom(from => from.Key))
                 .ForMember(x => x.Quantity, opt => opt.MapFrom(from => from.Value))
                 .ForMember(x => x.Order, opt => opt.Ignore())
@@ -100,7 +103,7 @@ namespace WebStore.Web.App
 
             // OrderDetail maps to ProductModel by flattening its Product, with the quantity taken
             // from the detail rather than the product.
-            Mapper.CreateMap<OrderDetail, ProductModel>()
+            cfg.CreateMap<OrderDetail, ProductModel>()
                 .ForMember(x => x.Category, opt => opt.MapFrom(from => from.Product.Category.Name))
                 .ForMember(x => x.Description, opt => opt.MapFrom(from => from.Product.Description))
                 .ForMember(x => x.Id, opt => opt.MapFrom(from => from.Product.Id))
@@ -112,11 +115,11 @@ namespace WebStore.Web.App
             // Order names join first, second and last name with single spaces, so an empty part
             // leaves a double space. TotalValue sums Quantity times Product.Price over every
             // detail, e.g. 2 × 10 plus 1 × 5 gives 25; each detail needs its Product loaded.
-            Mapper.CreateMap<Order, OrderModel>()
+            cfg.CreateMap<Order, OrderModel>()
                 .ForMember(x => x.OrderStatus, opt => opt.MapFrom(from => from.OrderStatus.ToString()))
                 .ForMember(x => x.User, opt => opt.MapFrom(from => string.Format("{0} {1} {2}", from.User.FirstName, from.User.SecondName, from.User.LastName)))
                 .ForMember(x => x.RealizedBy, opt => opt.MapFrom(from => string.Format("{0} {1} {2}", from.RealizedBy.FirstName, from.RealizedBy.SecondName, from.RealizedBy.LastName)))
-                .ForMember(x => x.Products, opt => opt.Ignore())
+                .ForMember(x => x.Products, opt => opt.MapFrom(from => from.OrderDetails))
                 .ForMember(x => x.TotalValue, opt => opt.MapFrom(from => from.OrderDetails.Sum(q => q.Quantity * q.Product.Price)));
         }
     }

@@ -89,6 +89,7 @@ namespace WebStore.Infrastructure.Service.Implementation
             }
 
             product.IsDeleted = true;
+            _entities.SaveChanges();
             return true;
 
         }

@@ -50,7 +50,7 @@ namespace WebStore.Web.App.Controllers
 
         public ViewResult CheckoutSummary(Cart cart)
         {
-            return View(cart);
+            return View(GetCart());
         }
 
         [Authorize]

@@ -1,0 +1,9 @@
+namespace WebStore.Domain.Entities.Enum
+{
+    public enum OrderStatus
+    {
+        ToRealized,
+        Realized,
+        Rejected
+    }
+}

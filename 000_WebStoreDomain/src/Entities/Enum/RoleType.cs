@@ -1,0 +1,7 @@
+namespace WebStore.Domain.Entities.Enum
+{
+    public enum RoleType
+    {
+        Administrator
+    }
+}

@@ -1,0 +1,8 @@
+namespace WebStore.Domain.Entities.Model
+{
+    public class Category
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Application Inherits="WebStore.Web.App.MvcApplication" Language="C#" %>

@@ -1,0 +1,13 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace WebStore.Web.App.Models.Account
+{
+    public class RegisterModel
+    {
+        [Required]
+        public string Email { get; set; }
+
+        [Required, DataType(DataType.Password)]
+        public string Password { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace WebStore.Web.App.Models.Cart
+{
+    public class SummaryModel
+    {
+        public Utility.Other.Cart Cart { get; set; }
+        public string ReturnUrl { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace WebStore.Web.App.Utility.Enum
+{
+    public enum ClientMessageType
+    {
+        Information,
+        Error
+    }
+}
