@@ -43,7 +43,7 @@ namespace WebStore.Web.App.Controllers
             }
             FormsAuthentication.SetAuthCookie(logOnModel.Email, true);
             if (!Url.IsLocalUrl(returnUrl))
-                return RedirectToRoute("default");
+                return RedirectToRoute("default", new { controller = "Home", action = "Index" });
             return Redirect(returnUrl);
         }
 
@@ -52,7 +52,7 @@ namespace WebStore.Web.App.Controllers
         {
             FormsAuthentication.SignOut();
 
-            return RedirectToRoute("default");
+            return RedirectToRoute("default", new { controller = "Home", action = "Index" });
         }
 
         [Authorize]
