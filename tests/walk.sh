@@ -5,6 +5,7 @@ site=http://127.0.0.1:8080
 work=$(mktemp -d)
 passed=0 failed=0
 start() {
+    curl -s -o /dev/null $site/ && { echo "$site is already served: stop that site first"; exit 1; }
     ./start.sh > "$work/site.log" 2>&1 &
     pid=$!
     for i in $(seq 120); do curl -sf -o /dev/null -m 60 $site/ && return; sleep 1; done
@@ -69,6 +70,8 @@ check "photo" "photo" guest /Product/Photo/${product#EditProduct/}
 get admin /Admin/Delete${product#Edit} > /dev/null
 stop
 start
-check "data and deletes outlive a restart" "C# in Depth" guest "/Product/List" && get guest /Product/List | grep -q Tea$$ && { failed=$((failed + 1)); echo "FAILED: deleted product shown"; }
+logon ann "$ann" secret
+check "data outlives a restart" "<td>C# in Depth</td>" ann /Cart/$order
+check "a deleted product stays gone" "C# in Depth" guest /Product/List && get guest /Product/List | grep -q Tea$$ && { failed=$((failed + 1)); echo "FAILED: deleted product shown"; }
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]
