@@ -31,6 +31,6 @@ fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 &
 fastcgi=$!
 nginx -c "$run/nginx.conf" &
 web=$!
-trap "kill $fastcgi $web" EXIT
+trap "kill $fastcgi $web; rm -rf $run" EXIT
 trap exit INT TERM
 wait

@@ -19,7 +19,7 @@ check() {
     if get "$@" | grep -q -- "$text"; then passed=$((passed + 1)); else failed=$((failed + 1)); echo "FAILED: $name"; fi
 }
 logon() { get $1 /Account/LogOn -d "Email=$2&Password=$3" > /dev/null; }
-trap stop EXIT
+trap 'stop; rm -rf "$work"' EXIT
 start
 ann=ann$$@example.com bob=bob$$@example.com
 
