@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
@@ -11,6 +12,8 @@ namespace WebStore.Web.App.Utility.Attributes
     /// <summary>
     /// Lets in only users with the role: anonymous ones go to the log-on page, the others to Home/Permission.
     /// </summary>
+    // Not AllowMultiple, so MVC runs it once, not again for the default attribute provider's copy.
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method)]
     public class RoleAttribute : AuthorizeAttribute
     {
         private readonly RoleType _role;
