@@ -18,6 +18,11 @@ check() {
     local name=$1 text=$2; shift 2
     if get "$@" | grep -q -- "$text"; then passed=$((passed + 1)); else failed=$((failed + 1)); echo "FAILED: $name"; fi
 }
+# absent NAME TEXT USER PATH [curl options]: the page does not hold TEXT.
+absent() {
+    local name=$1 text=$2; shift 2
+    if get "$@" | grep -q -- "$text"; then failed=$((failed + 1)); echo "FAILED: $name"; else passed=$((passed + 1)); fi
+}
 logon() { get $1 /Account/LogOn -d "Email=$2&Password=$3" > /dev/null; }
 trap 'stop; rm -rf "$work"' EXIT
 start
@@ -27,7 +32,8 @@ check "menu lists the seeded categories" "?category=Music" guest /
 check "list shows its category's products" "C# in Depth" guest "/Product/List?category=Books"
 check "menu marks the selected category" 'class="selected"><a href="/Product/List?category=Books"' guest "/Product/List?category=Books"
 check "register" "You have succesfully created your account" ann /Account/Register -d "Email=$ann&Password=secret"
-check "a message shows once" "Welcome" ann / && get ann / | grep -q succesfully && { failed=$((failed + 1)); echo "FAILED: message shown twice"; }
+check "the page after shows the home page" "Welcome" ann /
+absent "a message shows once" "succesfully" ann /
 check "register the same email" "Email exisitng in database" ann /Account/Register -d "Email=$ann&Password=secret"
 check "register with an empty field" "The Password field is required" ann /Account/Register -d "Email=$bob&Password="
 check "wrong password" "Email or password is incorect" ann /Account/LogOn -d "Email=$ann&Password=wrong"
@@ -54,7 +60,8 @@ get bob /Cart/Checkout > /dev/null
 check "another user's order is not found" "404" bob /Cart/$order -o /dev/null -w "%{http_code}"
 check "admin pages ask anonymous users to log on" "<h2>Log on" guest /Admin/Orders
 check "admin pages refuse users without the role" "no permission" bob /Admin/Orders
-check "admin links only for administrators" "Log off" bob / && get bob / | grep -q "New product" && { failed=$((failed + 1)); echo "FAILED: admin links shown"; }
+check "a user without the role is signed in" "Log off" bob /
+absent "admin links only for administrators" "New product" bob /
 logon admin admin@webstore.local admin
 check "admin orders page by page" "Orders?page=2" admin /Admin/Orders
 check "admin order shows customer and links" "RealizeOrder/${order#Order/}" admin /Admin/$order
@@ -72,6 +79,7 @@ stop
 start
 logon ann "$ann" secret
 check "data outlives a restart" "<td>C# in Depth</td>" ann /Cart/$order
-check "a deleted product stays gone" "C# in Depth" guest /Product/List && get guest /Product/List | grep -q Tea$$ && { failed=$((failed + 1)); echo "FAILED: deleted product shown"; }
+check "products are listed after a restart" "C# in Depth" guest /Product/List
+absent "a deleted product stays gone" "Tea$$" guest /Product/List
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]

@@ -15,6 +15,8 @@ namespace WebStore.Web.App.Utility.Other
 
         public IEnumerable<ProductModel> Orders => _orders;
 
+        public decimal TotalValue => _orders.Sum(x => x.Price * x.Quantity);
+
         public void Add(Product product, int quantity)
         {
             var line = _orders.FirstOrDefault(x => x.Id == product.Id);
