@@ -33,6 +33,7 @@ namespace WebStore.Tests
 
             Assert.True(accounts.Register(email, "secret", out message));
             Assert.True(accounts.LogOn(email, "secret", out message));
+            Assert.NotEqual("secret", new Entities().Users.Single(x => x.Email == email).Password);
             Assert.False(accounts.Register(email, "other", out message));
             Assert.Equal("Email exisitng in database", message);
             Assert.False(accounts.LogOn(email, "wrong", out message));

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using WebStore.Domain.Entities.Enum;
 using WebStore.Domain.Entities.Model;
+using WebStore.Domain.Security;
 
 namespace WebStore.Domain.Intializer
 {
@@ -15,7 +16,7 @@ namespace WebStore.Domain.Intializer
             context.Users.Add(new User()
             {
                 Email = "admin@webstore.local",
-                Password = "admin",
+                Password = PasswordHash.Create("admin"),
                 FirstName = "Store",
                 LastName = "Administrator",
                 UserRoles = new List<UserRole>() { new UserRole() { Role = new Role() { RoleType = RoleType.Administrator } } }

@@ -2,6 +2,7 @@ using System.Data.Entity;
 using System.Linq;
 using WebStore.Domain.Entities;
 using WebStore.Domain.Entities.Model;
+using WebStore.Domain.Security;
 using WebStore.Infrastructure.Service.Interface;
 
 namespace WebStore.Infrastructure.Service.Implementation
@@ -19,7 +20,8 @@ namespace WebStore.Infrastructure.Service.Implementation
         {
             errorMessage = null;
 
-            if (_entities.Users.Any(x => x.Email == email && x.Password == password))
+            var user = _entities.Users.FirstOrDefault(x => x.Email == email);
+            if (user != null && PasswordHash.Verify(password, user.Password))
             {
                 return true;
             }
@@ -41,7 +43,7 @@ namespace WebStore.Infrastructure.Service.Implementation
             _entities.Users.Add(new User()
             {
                 Email = email,
-                Password = password
+                Password = PasswordHash.Create(password)
             });
             _entities.SaveChanges();
             
