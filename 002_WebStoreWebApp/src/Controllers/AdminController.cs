@@ -47,12 +47,16 @@ namespace WebStore.Web.App.Controllers
         public ViewResult Order(int id)
             => View(Mapper.Map<OrderModel>(_entities.Orders.FirstOrDefault(x => x.Id == id)));
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult RejectOrder(int id)
         {
             _adminService.RejectOrder(id, CurrentUser.Id);
             return RedirectToAction("Orders");
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult RealizeOrder(int id)
         {
             _adminService.RealizeOrder(id, CurrentUser.Id);
@@ -79,6 +83,7 @@ namespace WebStore.Web.App.Controllers
 
         [HttpPost]
         [Authorize]
+        [ValidateAntiForgeryToken]
         [ActionName("EditProduct")]
         public ActionResult EditProductPost(int? id)
         {
@@ -117,6 +122,8 @@ namespace WebStore.Web.App.Controllers
             return RedirectToAction("List", "Product");
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteProduct(int id)
         {
             _adminService.DeleteProduct(id);
