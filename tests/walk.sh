@@ -23,6 +23,8 @@ absent() {
     local name=$1 text=$2; shift 2
     if get "$@" | grep -q -- "$text"; then failed=$((failed + 1)); echo "FAILED: $name"; else passed=$((passed + 1)); fi
 }
+# token USER PATH: the anti-forgery field of PATH's first form, for USER.
+token() { get "$@" | grep -o '__RequestVerificationToken" type="hidden" value="[^"]*' | head -1 | sed 's/" type="hidden" value="/=/'; }
 logon() { get $1 /Account/LogOn -d "Email=$2&Password=$3" > /dev/null; }
 trap 'stop; rm -rf "$work"' EXIT
 start
@@ -46,6 +48,8 @@ get ann "/Cart/Add/1?returnUrl=%2F" > /dev/null
 get ann "/Cart/Add/1?returnUrl=%2F" > /dev/null
 check "cart adds and removes" "<td>1</td>" ann "/Cart/Add/3?returnUrl=%2F"
 check "cart widget shows the cart" "Cart: 2 items" ann "/Cart/Remove/3?returnUrl=%2F"
+check "removing an unknown product keeps the cart" "Cart: 2 items" ann /Cart/Remove/0
+check "adding an unknown product keeps the cart" "Cart: 2 items" ann /Cart/Add/0
 check "checkout makes an order" "ToRealized" ann /Cart/Checkout
 check "checkout empties the cart" "Cart: 0 items" ann /
 check "checkout of an empty cart" "Cart is empty" ann /Cart/Checkout
@@ -63,18 +67,21 @@ check "admin pages refuse users without the role" "no permission" bob /Admin/Ord
 check "a user without the role is signed in" "Log off" bob /
 absent "admin links only for administrators" "New product" bob /
 logon admin admin@webstore.local admin
+t=$(token admin /Admin/EditProduct)
 check "admin orders page by page" "Orders?page=2" admin /Admin/Orders
 check "admin order shows customer and links" "RealizeOrder/${order#Order/}" admin /Admin/$order
-get admin /Admin/Realize$order > /dev/null
+get admin /Admin/Realize$order -d "$t" > /dev/null
 check "realize stores status, date and admin" "Status: Realized, ordered .*, realized [0-9].* by Store  Administrator" admin /Admin/$order
 check "the customer sees the new status" "Status: Realized" ann /Cart/$order
 printf 'photo' > "$work/photo.jpg"
-check "create a product" "Product has been created" admin /Admin/EditProduct -F Name=Tea$$ -F Price=3 -F CategoryId=3 -F "Photo=@$work/photo.jpg"
+check "create a product" "Product has been created" admin /Admin/EditProduct -F "$t" -F Name=Tea$$ -F Price=3 -F CategoryId=3 -F "Photo=@$work/photo.jpg"
 product=$(get admin "/Product/List?category=Games" | grep -o "EditProduct/[0-9]*" | tail -1)
-check "edit without a file keeps the photo" "Product/Photo/${product#EditProduct/}" admin /Admin/$product -F Name=Tea$$ -F Price=4 -F CategoryId=3
-check "an empty name keeps the form" "The Name field is required" admin /Admin/$product -F Name= -F Price=4 -F CategoryId=3
+check "edit without a file keeps the photo" "Product/Photo/${product#EditProduct/}" admin /Admin/$product -F "$t" -F Name=Tea$$ -F Price=4 -F CategoryId=3
+check "an empty name keeps the form" "The Name field is required" admin /Admin/$product -F "$t" -F Name= -F Price=4 -F CategoryId=3
 check "photo" "photo" guest /Product/Photo/${product#EditProduct/}
 get admin /Admin/Delete${product#Edit} > /dev/null
+check "a link does not delete" "Tea$$" guest /Product/List
+get admin /Admin/Delete${product#Edit} -d "$t" > /dev/null
 stop
 start
 logon ann "$ann" secret

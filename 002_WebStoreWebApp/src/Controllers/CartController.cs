@@ -77,14 +77,16 @@ namespace WebStore.Web.App.Controllers
         public RedirectToRouteResult Add(int id, string returnUrl)
         {
             var product = _entities.Products.FirstOrDefault(x => x.Id == id);
-            GetCart().Add(product, 1);
+            if (product != null)
+                GetCart().Add(product, 1);
             return RedirectToAction("Summary", new { returnUrl });
         }
 
         public RedirectToRouteResult Remove(int id, string returnUrl)
         {
             var product = _entities.Products.FirstOrDefault(x => x.Id == id);
-            GetCart().Remove(product.Id, 1);
+            if (product != null)
+                GetCart().Remove(product.Id, 1);
             return RedirectToAction("Summary", new { returnUrl });
         }
 
