@@ -2,7 +2,7 @@
 # Serves the site at http://127.0.0.1:8080/: fastcgi-mono-server4 behind nginx, both on 127.0.0.1,
 # until this script is stopped. Build first (the README's test command, or dotnet build).
 set -e
-site=$(cd "$(dirname "$0")/002_WebStoreWebApp/src" && pwd)
+site=$(cd "$(dirname "$0")/WebStore.Web.App" && pwd)
 run=$(mktemp -d)
 mkdir -p "$site/App_Data"
 cat > "$run/nginx.conf" <<CONF
