@@ -23,11 +23,11 @@ namespace WebStore.Web.App
 
         public static void Run()
         {
-            var uncityContainer = BuildContainer();
+            var unityContainer = BuildContainer();
             // The resolver and filter provider share one container, so controllers and filters get
             // the same registrations.
-            DependencyResolver.SetResolver(new UnityDependencyResolver(uncityContainer));
-            FilterProviders.Providers.Add(new UnityFilterAttributeFilterProvider(uncityContainer));
+            DependencyResolver.SetResolver(new UnityDependencyResolver(unityContainer));
+            FilterProviders.Providers.Add(new UnityFilterAttributeFilterProvider(unityContainer));
             Database.SetInitializer(new EntitiesInitializer());
             CreateMapping();
         }
