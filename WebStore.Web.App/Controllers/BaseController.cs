@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using WebStore.Domain.Entities;
@@ -17,7 +19,7 @@ namespace WebStore.Web.App.Controllers
         public BaseController(Entities entities)
         {
             _entities = entities;
-            ViewBag.IsInRole = new System.Func<RoleType, bool>(IsInRole);
+            ViewBag.IsInRole = new Func<RoleType, bool>(IsInRole);
         }
 
         public Domain.Entities.Model.User CurrentUser => 
@@ -27,9 +29,9 @@ namespace WebStore.Web.App.Controllers
         protected void CreateMessage(string message, ClientMessageType messageType)
         {
             if (TempData[ClientMessageKey] == null)
-                TempData[ClientMessageKey] = new System.Collections.Generic.List<ClientMessage>();
+                TempData[ClientMessageKey] = new List<ClientMessage>();
 
-            ((System.Collections.Generic.List<ClientMessage>) TempData[ClientMessageKey]).Add(new ClientMessage()
+            ((List<ClientMessage>) TempData[ClientMessageKey]).Add(new ClientMessage()
             {
                 Message = message,
                 ClientMessageType =  messageType

@@ -1,30 +1,32 @@
 using System.Linq;
+using System.Web.Mvc;
+using WebStore.Domain.Entities;
 
 namespace WebStore.Web.App.Controllers
 {
-  public class HomeController : BaseController
-  {
-    public HomeController(WebStore.Domain.Entities.Entities entities)
-      : base(entities)
+    public class HomeController : BaseController
     {
-    }
+        public HomeController(Entities entities)
+            : base(entities)
+        {
+        }
 
-    public System.Web.Mvc.ActionResult Index()
-    {
-      return (System.Web.Mvc.ActionResult) this.View();
-    }
+        public ActionResult Index()
+        {
+            return View();
+        }
 
-    public System.Web.Mvc.PartialViewResult Menu(string category = null)
-    {
-        // Stays null when no category is given.
-        ViewBag.SelectedCategory = category;
-      // Sorting happens in the database before names are projected; the query runs only when the
-      // view enumerates it, so the context must still be open then.
-      return this.PartialView((object) _entities.Categories.OrderBy<WebStore.Domain.Entities.Model.Category, string>((System.Linq.Expressions.Expression<System.Func<WebStore.Domain.Entities.Model.Category, string>>) (x => x.Name)).Select<WebStore.Domain.Entities.Model.Category, string>((System.Linq.Expressions.Expression<System.Func<WebStore.Domain.Entities.Model.Category, string>>) (x => x.Name)));
+        public PartialViewResult Menu(string category = null)
+        {
+            // Stays null when no category is given.
+            ViewBag.SelectedCategory = category;
+            // Sorting happens in the database before names are projected; the query runs only when the
+            // view enumerates it, so the context must still be open then.
+            return PartialView(_entities.Categories.OrderBy(x => x.Name).Select(x => x.Name));
+        }
+        public ViewResult Permission()
+        {
+            return View();
+        }
     }
-    public System.Web.Mvc.ViewResult Permission()
-    {
-      return (System.Web.Mvc.ViewResult)this.View();
-    }
-  }
 }

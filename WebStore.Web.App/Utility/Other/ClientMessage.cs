@@ -7,7 +7,7 @@ namespace WebStore.Web.App.Utility.Other
     /// </summary>
     public class ClientMessage
     {
-        public WebStore.Web.App.Utility.Enum.ClientMessageType ClientMessageType { get; set; }
+        public ClientMessageType ClientMessageType { get; set; }
 
         public string Message { get; set; }
     }
