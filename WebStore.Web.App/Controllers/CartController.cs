@@ -84,9 +84,7 @@ namespace WebStore.Web.App.Controllers
 
         public RedirectToRouteResult Remove(int id, string returnUrl)
         {
-            var product = _entities.Products.FirstOrDefault(x => x.Id == id);
-            if (product != null)
-                GetCart().Remove(product.Id, 1);
+            GetCart().Remove(id, 1);
             return RedirectToAction("Summary", new { returnUrl });
         }
 
